@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace MyDrama.V1
+{
+	public class CharacterCommand : CommandV1
+	{
+		public string Name;
+		public string FuncName;
+		public List<string> Args;
+
+		public override void Execute(CommandEngine engine)
+		{
+		}
+
+		public override string ToString()
+		{
+			string str = "ID : " + Id.ToString() + " ";
+			str += "@" + Name + " " + FuncName + "(";
+			int num = 0;
+			foreach (string text in Args)
+			{
+				if (num > 0)
+				{
+					str += ",";
+				}
+				str += text;
+				num++;
+			}
+			str += ")";
+			return str;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace MyDrama.V1
+{
+	public class FuncCommand : CommandV1
+	{
+		public string Name;
+		public List<string> Args;
+
+		public override void Execute(CommandEngine engine)
+		{
+		}
+
+		public override string ToString()
+		{
+			string str = "ID : " + Id.ToString() + " ";
+			str = str + Name + "(";
+			int num = 0;
+			foreach (string text in Args)
+			{
+				if (num > 0)
+				{
+					str += ",";
+				}
+				str += text;
+				num++;
+			}
+			str += ")";
+			return str;
+		}
+	}
+}
