@@ -11,6 +11,7 @@ namespace MyDrama.V1
 
 		public override void Execute(CommandEngine engine)
 		{
+			GameObject.Find(Name).SendMessage(FuncName, Args);
 		}
 
 		public override string ToString()

@@ -24,6 +24,10 @@ namespace MyDrama.V1
 
 		public override void Execute(CommandEngine engine)
 		{
+			MessageState state = SceneStateManager.GetState().Permanent<MessageState>();
+			state.NickName = NickName;
+			state.Text = Text;
+			SceneStateManager.RequestApply();
 		}
 	}
 }

@@ -10,6 +10,7 @@ namespace MyDrama.V1
 
 		public override void Execute(CommandEngine engine)
 		{
+			SingletonMonoBehaviour<GameManager>.Instance.SendMessage(Name, Args);
 		}
 
 		public override string ToString()
