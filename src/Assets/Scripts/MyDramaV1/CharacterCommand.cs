@@ -11,7 +11,11 @@ namespace MyDrama.V1
 
 		public override void Execute(CommandEngine engine)
 		{
-			GameObject.Find(Name).SendMessage(FuncName, Args);
+			GameObject character = GameObject.Find(Name);
+			if (character != null)
+			{
+				character.SendMessage(FuncName, Args);
+			}
 		}
 
 		public override string ToString()
