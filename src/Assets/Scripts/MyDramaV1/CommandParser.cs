@@ -13,27 +13,27 @@ namespace MyDrama.V1
 			{
 				'\n'
 			});
-			List<Command> list = new List<Command>();
+			List<Command> commands = new List<Command>();
 			for (int i = 0; i < textArray.Length; i++)
 			{
-				CommandParser.ParseCommands(ref i, textArray, ref list);
+				CommandParser.ParseCommands(ref i, textArray, ref commands);
 			}
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < commands.Count; j++)
 			{
-				list[j].Id = j + 1;
+				commands[j].Id = j + 1;
 			}
-			return list;
+			return commands;
 		}
 
 		private static void ParseArgs(string s, List<string> result)
 		{
-			string[] array = s.Split(new char[]
+			string[] parts = s.Split(new char[]
 			{
 				','
 			});
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < parts.Length; i++)
 			{
-				string text = array[i].TrimStart(Array.Empty<char>());
+				string text = parts[i].TrimStart(Array.Empty<char>());
 				if (text.Length == 0 || text[0] != '"')
 				{
 					result.Add(text);
@@ -41,22 +41,22 @@ namespace MyDrama.V1
 				else
 				{
 					text = text.Substring(1);
-					string text2 = text.TrimEnd(Array.Empty<char>());
-					if (text2.Length > 0 && text2[text2.Length - 1] == '"')
+					string trimmed = text.TrimEnd(Array.Empty<char>());
+					if (trimmed.Length > 0 && trimmed[trimmed.Length - 1] == '"')
 					{
-						result.Add(text.Substring(0, text2.Length - 1));
+						result.Add(text.Substring(0, trimmed.Length - 1));
 					}
 					else
 					{
-						while (++i < array.Length)
+						while (++i < parts.Length)
 						{
-							string text3 = array[i].TrimEnd(Array.Empty<char>());
-							if (text3.Length > 0 && text3[text3.Length - 1] == '"')
+							string part = parts[i].TrimEnd(Array.Empty<char>());
+							if (part.Length > 0 && part[part.Length - 1] == '"')
 							{
-								text = text + ',' + array[i].Substring(0, text3.Length - 1);
+								text = text + ',' + parts[i].Substring(0, part.Length - 1);
 								break;
 							}
-							text = text + ',' + array[i];
+							text = text + ',' + parts[i];
 						}
 						result.Add(text);
 					}
@@ -73,34 +73,34 @@ namespace MyDrama.V1
 			{
 				return;
 			}
-			int num = (text[0] == '@') ? text.IndexOf(' ') : 0;
-			if (num < 0)
+			int spaceIndex = (text[0] == '@') ? text.IndexOf(' ') : 0;
+			if (spaceIndex < 0)
 			{
 				return;
 			}
-			List<string> list = new List<string>();
+			List<string> args = new List<string>();
 			int num5;
-			int num2 = text.IndexOf('(', num);
-			if (num2 == 0)
+			int openIndex = text.IndexOf('(', spaceIndex);
+			if (openIndex == 0)
 			{
-				string text2 = string.Empty;
-				int num3 = text.IndexOf(')', num2);
-				if (num3 >= 0)
+				string nickName = string.Empty;
+				int closeIndex = text.IndexOf(')', openIndex);
+				if (closeIndex >= 0)
 				{
-					text2 = text.Substring(num2 + 1, num3 - num2 - 1).TrimStart(Array.Empty<char>());
-					if (text2.Length > 0 && text2[0] == '"')
+					nickName = text.Substring(openIndex + 1, closeIndex - openIndex - 1).TrimStart(Array.Empty<char>());
+					if (nickName.Length > 0 && nickName[0] == '"')
 					{
-						string text3 = text2.TrimEnd(Array.Empty<char>());
-						if (text3.Length > 1 && text3[text3.Length - 1] != '"')
+						string quotedName = nickName.TrimEnd(Array.Empty<char>());
+						if (quotedName.Length > 1 && quotedName[quotedName.Length - 1] != '"')
 						{
-							num3 = text.IndexOf('"', num3);
-							if (num3 > 0)
+							closeIndex = text.IndexOf('"', closeIndex);
+							if (closeIndex > 0)
 							{
-								int num4 = text.IndexOf('"') + 1;
-								text2 = text.Substring(num4, num3 - num4);
-								num3 = text.IndexOf(')', num3);
+								int nameStart = text.IndexOf('"') + 1;
+								nickName = text.Substring(nameStart, closeIndex - nameStart);
+								closeIndex = text.IndexOf(')', closeIndex);
 							}
-							if (num3 < 0)
+							if (closeIndex < 0)
 							{
 								Debug.Log("Invalid line in script: " + text);
 								return;
@@ -108,7 +108,7 @@ namespace MyDrama.V1
 						}
 						else
 						{
-							text2 = text3.Trim(new char[]
+							nickName = quotedName.Trim(new char[]
 							{
 								'"'
 							});
@@ -132,7 +132,7 @@ namespace MyDrama.V1
 						}
 						commands.Add(new ContentCommand
 						{
-							NickName = text2,
+							NickName = nickName,
 							Text = text.Replace("\\n", Environment.NewLine).Replace("¥n", Environment.NewLine)
 						});
 					}
@@ -141,29 +141,29 @@ namespace MyDrama.V1
 				i--;
 				commands.Add(new ContentCommand
 				{
-					NickName = text2,
-					Text = text.Substring(num3 + 1).Replace("\\n", Environment.NewLine).Replace("¥n", Environment.NewLine)
+					NickName = nickName,
+					Text = text.Substring(closeIndex + 1).Replace("\\n", Environment.NewLine).Replace("¥n", Environment.NewLine)
 				});
 				return;
 			}
 			else
 			{
-				if (num2 > 0)
+				if (openIndex > 0)
 				{
-					int num6 = text.LastIndexOf(')');
-					if (num6 >= 0)
+					int lastCloseIndex = text.LastIndexOf(')');
+					if (lastCloseIndex >= 0)
 					{
-						CommandParser.ParseArgs(text.Substring(num2 + 1, num6 - num2 - 1), list);
+						CommandParser.ParseArgs(text.Substring(openIndex + 1, lastCloseIndex - openIndex - 1), args);
 					}
-					text = text.Substring(0, num2).TrimEnd(Array.Empty<char>());
+					text = text.Substring(0, openIndex).TrimEnd(Array.Empty<char>());
 				}
-				if (num > 0)
+				if (spaceIndex > 0)
 				{
 					commands.Add(new CharacterCommand
 					{
-						Name = text.Substring(1, num - 1),
-						FuncName = text.Substring(num + 1),
-						Args = list
+						Name = text.Substring(1, spaceIndex - 1),
+						FuncName = text.Substring(spaceIndex + 1),
+						Args = args
 					});
 					return;
 				}
@@ -178,18 +178,18 @@ namespace MyDrama.V1
 				if (text.Equals("wait"))
 				{
 					WaitCommand waitCommand = new WaitCommand();
-					if (list.Count > 0)
+					if (args.Count > 0)
 					{
-						float.TryParse(list[0], out waitCommand.Time);
+						float.TryParse(args[0], out waitCommand.Time);
 					}
 					commands.Add(waitCommand);
 					return;
 				}
-				if (text.Equals("purchase") && list.Count > 0 && !string.IsNullOrEmpty(list[0]))
+				if (text.Equals("purchase") && args.Count > 0 && !string.IsNullOrEmpty(args[0]))
 				{
 					commands.Add(new PurchaseCommand
 					{
-						key = list[0]
+						key = args[0]
 					});
 					return;
 				}
@@ -197,21 +197,21 @@ namespace MyDrama.V1
 				{
 					ChoiceRestartCommand choiceRestartCommand = new ChoiceRestartCommand();
 					int j = commands.Count - 1;
-					int num7 = 0;
+					int depth = 0;
 					while (j >= 0)
 					{
 						if (commands[j].GetType() == typeof(ChoiceStartCommand))
 						{
-							if (num7 <= 0)
+							if (depth <= 0)
 							{
 								choiceRestartCommand.choiceStart = (ChoiceStartCommand)commands[j];
 								break;
 							}
-							num7--;
+							depth--;
 						}
 						else if (commands[j].GetType() == typeof(ChoiceEndCommand))
 						{
-							num7++;
+							depth++;
 						}
 						j--;
 					}
@@ -225,11 +225,11 @@ namespace MyDrama.V1
 				}
 				if (text.Equals("set_expression"))
 				{
-					if (list.Count > 0)
+					if (args.Count > 0)
 					{
 						commands.Add(new SetExpressionCommand
 						{
-							Expression = list[0]
+							Expression = args[0]
 						});
 					}
 					return;
@@ -244,9 +244,9 @@ namespace MyDrama.V1
 						if (condStartCmd.conditions.Count == 0)
 						{
 							ConditionCommand conditionCommand = new ConditionCommand();
-							if (list.Count > 0)
+							if (args.Count > 0)
 							{
-								conditionCommand.Expression = list[0];
+								conditionCommand.Expression = args[0];
 							}
 							condStartCmd.conditions.Add(conditionCommand);
 							commands.Add(conditionCommand);
@@ -263,15 +263,15 @@ namespace MyDrama.V1
 								i--;
 								break;
 							}
-							ConditionCommand conditionCommand2 = new ConditionCommand();
+							ConditionCommand elseCondition = new ConditionCommand();
 							if (text.Length > 4)
 							{
-								num2 = text.IndexOf('(');
-								int num8 = text.LastIndexOf(')');
-								if (num2 > 0 && num8 > num2)
+								openIndex = text.IndexOf('(');
+								int exprEnd = text.LastIndexOf(')');
+								if (openIndex > 0 && exprEnd > openIndex)
 								{
-									num2++;
-									conditionCommand2.Expression = text.Substring(num2, num8 - num2).Trim(new char[]
+									openIndex++;
+									elseCondition.Expression = text.Substring(openIndex, exprEnd - openIndex).Trim(new char[]
 									{
 										'"'
 									}).Trim();
@@ -279,10 +279,10 @@ namespace MyDrama.V1
 							}
 							else
 							{
-								conditionCommand2.Expression = "1";
+								elseCondition.Expression = "1";
 							}
-							condStartCmd.conditions.Add(conditionCommand2);
-							commands.Add(conditionCommand2);
+							condStartCmd.conditions.Add(elseCondition);
+							commands.Add(elseCondition);
 						}
 						i = (num5 = i + 1);
 						if (num5 >= textArray.Length || textArray[i].Trim() != "{")
@@ -308,9 +308,9 @@ namespace MyDrama.V1
 					{
 						Clear = true
 					};
-					condStartCmd.conditions.ForEach(delegate(ConditionCommand C)
+					condStartCmd.conditions.ForEach(delegate(ConditionCommand condition)
 					{
-						C.conditionEnd = end;
+						condition.conditionEnd = end;
 					});
 					condStartCmd.conditionEnd = end;
 					commands.Add(end);
@@ -325,9 +325,9 @@ namespace MyDrama.V1
 						return;
 					}
 					ChoiceStartCommand choiceStartCommand = new ChoiceStartCommand();
-					foreach (string a in list)
+					foreach (string arg in args)
 					{
-						if (a == "objects")
+						if (arg == "objects")
 						{
 							choiceStartCommand.useObjects = true;
 						}
@@ -348,17 +348,17 @@ namespace MyDrama.V1
 						if (text.Length != 0)
 						{
 							ChoiceCommand choiceCommand = new ChoiceCommand();
-							int num9 = text.IndexOf("@if");
-							if (num9 >= 0)
+							int ifIndex = text.IndexOf("@if");
+							if (ifIndex >= 0)
 							{
-								choiceCommand.Text = text.Substring(0, num9).Trim();
-								int num10 = text.IndexOf('(', num9);
-								if (num10 >= 0)
+								choiceCommand.Text = text.Substring(0, ifIndex).Trim();
+								int keyStart = text.IndexOf('(', ifIndex);
+								if (keyStart >= 0)
 								{
-									int num11 = text.IndexOf(')', num10);
-									if (num11 >= 0)
+									int keyEnd = text.IndexOf(')', keyStart);
+									if (keyEnd >= 0)
 									{
-										choiceCommand.Key = text.Substring(num10 + 1, num11 - num10 - 1).Trim();
+										choiceCommand.Key = text.Substring(keyStart + 1, keyEnd - keyStart - 1).Trim();
 									}
 								}
 							}
@@ -392,22 +392,22 @@ namespace MyDrama.V1
 							}
 						}
 					}
-					ChoiceEndCommand end2 = new ChoiceEndCommand
+					ChoiceEndCommand end = new ChoiceEndCommand
 					{
 						Clear = true
 					};
-					choiceStartCommand.choices.ForEach(delegate(ChoiceCommand C)
+					choiceStartCommand.choices.ForEach(delegate(ChoiceCommand choice)
 					{
-						C.choiceEnd = end2;
+						choice.choiceEnd = end;
 					});
-					choiceStartCommand.choiceEnd = end2;
-					commands.Add(end2);
+					choiceStartCommand.choiceEnd = end;
+					commands.Add(end);
 					return;
 				}
 				commands.Add(new FuncCommand
 				{
 					Name = text,
-					Args = list
+					Args = args
 				});
 				return;
 			}
@@ -415,20 +415,20 @@ namespace MyDrama.V1
 
 		private static void RemoveMultilineComments(ref string text)
 		{
-			int num;
-			while ((num = text.IndexOf("/*")) >= 0)
+			int start;
+			while ((start = text.IndexOf("/*")) >= 0)
 			{
-				int num2 = text.IndexOf("*/", num);
-				text = text.Remove(num, ((num2 < 0) ? text.Length : (num2 + 2)) - num);
+				int end = text.IndexOf("*/", start);
+				text = text.Remove(start, ((end < 0) ? text.Length : (end + 2)) - start);
 			}
 		}
 
 		private static void RemoveLineComment(ref string line)
 		{
-			int num = line.IndexOf("//");
-			if (num >= 0)
+			int index = line.IndexOf("//");
+			if (index >= 0)
 			{
-				line = line.Substring(0, num);
+				line = line.Substring(0, index);
 			}
 		}
 	}
