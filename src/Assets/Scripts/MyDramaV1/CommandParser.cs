@@ -79,7 +79,6 @@ namespace MyDrama.V1
 				return;
 			}
 			List<string> args = new List<string>();
-			int num5;
 			int openIndex = text.IndexOf('(', spaceIndex);
 			if (openIndex == 0)
 			{
@@ -115,13 +114,11 @@ namespace MyDrama.V1
 						}
 					}
 				}
-				i = (num5 = i + 1);
-				if (num5 < textArray.Length && textArray[i].Trim() == "{")
+				if (++i < textArray.Length && textArray[i].Trim() == "{")
 				{
 					while (true)
 					{
-						i = (num5 = i + 1);
-						if (num5 >= textArray.Length)
+						if (++i >= textArray.Length)
 						{
 							break;
 						}
@@ -284,16 +281,14 @@ namespace MyDrama.V1
 							condStartCmd.conditions.Add(elseCondition);
 							commands.Add(elseCondition);
 						}
-						i = (num5 = i + 1);
-						if (num5 >= textArray.Length || textArray[i].Trim() != "{")
+						if (++i >= textArray.Length || textArray[i].Trim() != "{")
 						{
 							i--;
 							break;
 						}
 						while (true)
 						{
-							i = (num5 = i + 1);
-							if (num5 >= textArray.Length)
+							if (++i >= textArray.Length)
 							{
 								break;
 							}
@@ -318,8 +313,7 @@ namespace MyDrama.V1
 				}
 				if (text.Equals("choice"))
 				{
-					i = (num5 = i + 1);
-					if (num5 >= textArray.Length || textArray[i].Trim() != "{")
+					if (++i >= textArray.Length || textArray[i].Trim() != "{")
 					{
 						i--;
 						return;
@@ -335,8 +329,7 @@ namespace MyDrama.V1
 					commands.Add(choiceStartCommand);
 					while (true)
 					{
-						i = (num5 = i + 1);
-						if (num5 >= textArray.Length)
+						if (++i >= textArray.Length)
 						{
 							break;
 						}
@@ -368,8 +361,7 @@ namespace MyDrama.V1
 							}
 							commands.Add(choiceCommand);
 							choiceStartCommand.choices.Add(choiceCommand);
-							i = (num5 = i + 1);
-							if (num5 >= textArray.Length || textArray[i].Trim() != "{")
+							if (++i >= textArray.Length || textArray[i].Trim() != "{")
 							{
 								i--;
 							}
@@ -377,8 +369,7 @@ namespace MyDrama.V1
 							{
 								while (true)
 								{
-									i = (num5 = i + 1);
-									if (num5 >= textArray.Length)
+									if (++i >= textArray.Length)
 									{
 										break;
 									}
