@@ -9,10 +9,7 @@ namespace MyDrama.V1
 		public static List<Command> Parse(string text)
 		{
 			CommandParser.RemoveMultilineComments(ref text);
-			string[] textArray = text.Split(new char[]
-			{
-				'\n'
-			});
+			string[] textArray = text.Split('\n');
 			List<Command> commands = new List<Command>();
 			for (int i = 0; i < textArray.Length; i++)
 			{
@@ -27,13 +24,10 @@ namespace MyDrama.V1
 
 		private static void ParseArgs(string s, List<string> result)
 		{
-			string[] parts = s.Split(new char[]
-			{
-				','
-			});
+			string[] parts = s.Split(',');
 			for (int i = 0; i < parts.Length; i++)
 			{
-				string text = parts[i].TrimStart(Array.Empty<char>());
+				string text = parts[i].TrimStart();
 				if (text.Length == 0 || text[0] != '"')
 				{
 					result.Add(text);
@@ -41,7 +35,7 @@ namespace MyDrama.V1
 				else
 				{
 					text = text.Substring(1);
-					string trimmed = text.TrimEnd(Array.Empty<char>());
+					string trimmed = text.TrimEnd();
 					if (trimmed.Length > 0 && trimmed[trimmed.Length - 1] == '"')
 					{
 						result.Add(text.Substring(0, trimmed.Length - 1));
@@ -50,7 +44,7 @@ namespace MyDrama.V1
 					{
 						while (++i < parts.Length)
 						{
-							string part = parts[i].TrimEnd(Array.Empty<char>());
+							string part = parts[i].TrimEnd();
 							if (part.Length > 0 && part[part.Length - 1] == '"')
 							{
 								text = text + ',' + parts[i].Substring(0, part.Length - 1);
@@ -86,10 +80,10 @@ namespace MyDrama.V1
 				int closeIndex = text.IndexOf(')', openIndex);
 				if (closeIndex >= 0)
 				{
-					nickName = text.Substring(openIndex + 1, closeIndex - openIndex - 1).TrimStart(Array.Empty<char>());
+					nickName = text.Substring(openIndex + 1, closeIndex - openIndex - 1).TrimStart();
 					if (nickName.Length > 0 && nickName[0] == '"')
 					{
-						string quotedName = nickName.TrimEnd(Array.Empty<char>());
+						string quotedName = nickName.TrimEnd();
 						if (quotedName.Length > 1 && quotedName[quotedName.Length - 1] != '"')
 						{
 							closeIndex = text.IndexOf('"', closeIndex);
@@ -107,10 +101,7 @@ namespace MyDrama.V1
 						}
 						else
 						{
-							nickName = quotedName.Trim(new char[]
-							{
-								'"'
-							});
+							nickName = quotedName.Trim('"');
 						}
 					}
 				}
@@ -152,7 +143,7 @@ namespace MyDrama.V1
 					{
 						CommandParser.ParseArgs(text.Substring(openIndex + 1, lastCloseIndex - openIndex - 1), args);
 					}
-					text = text.Substring(0, openIndex).TrimEnd(Array.Empty<char>());
+					text = text.Substring(0, openIndex).TrimEnd();
 				}
 				if (spaceIndex > 0)
 				{
@@ -268,10 +259,7 @@ namespace MyDrama.V1
 								if (openIndex > 0 && exprEnd > openIndex)
 								{
 									openIndex++;
-									elseCondition.Expression = text.Substring(openIndex, exprEnd - openIndex).Trim(new char[]
-									{
-										'"'
-									}).Trim();
+									elseCondition.Expression = text.Substring(openIndex, exprEnd - openIndex).Trim('"').Trim();
 								}
 							}
 							else
