@@ -34,11 +34,11 @@ namespace MyDrama
 				return "{\"" + permanent.name + "\":" + permanent.ToJson() + ",\"" + immediate.name + "\":" + immediate.ToJson() + "}";
 			}
 
-			public void FromJson(string t)
+			public void FromJson(string json)
 			{
 				foreach (var module in m_modules)
 				{
-					module.StateFromJSON(t, this);
+					module.StateFromJSON(json, this);
 				}
 			}
 

@@ -17,15 +17,15 @@ namespace MyDrama.V1
 		{
 			string str = "ID : " + Id.ToString() + " ";
 			str = str + Name + "(";
-			int num = 0;
-			foreach (string text in Args)
+			int count = 0;
+			foreach (string arg in Args)
 			{
-				if (num > 0)
+				if (count > 0)
 				{
 					str += ",";
 				}
-				str += text;
-				num++;
+				str += arg;
+				count++;
 			}
 			str += ")";
 			return str;
